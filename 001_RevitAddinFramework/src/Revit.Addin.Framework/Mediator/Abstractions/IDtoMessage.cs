@@ -1,0 +1,7 @@
+namespace Dto.Revit.Addin.Framework.Mediator.Abstractions;
+
+public interface IDtoMessage
+{
+    string RequestId { get; set; }
+
+}

@@ -1,0 +1,11 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Dto.Revit.Core.Addin.Domain.RevitAddin;
+
+namespace Dto.Revit.Core.Addin.Application.Features.RevitAddin.Interfaces;
+
+public interface IRevitAddinVersionProvider
+{
+    Task<DtoRevitAddin> GetLatestVersion(string url, CancellationToken cancellationToken);
+    DtoRevitAddin GetCurrentVersion();
+}

@@ -1,0 +1,8 @@
+using Autodesk.Revit.DB;
+
+namespace Dto.Revit.Core.Addin.Application.Features.SmartClassification.Interfaces;
+
+public interface ISmartCompanyLibraryService
+{
+  string ExportView(View activeView);
+}

@@ -1,0 +1,7 @@
+using Autodesk.Revit.DB;
+
+namespace Dto.Revit.Core.Addin.Application.Features.SmartClassification.Interfaces;
+
+public interface ISmartDesignSessionService {
+  string ExportView(View activeView);
+}

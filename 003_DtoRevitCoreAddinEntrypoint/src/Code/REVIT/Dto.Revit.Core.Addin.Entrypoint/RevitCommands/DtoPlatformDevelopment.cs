@@ -1,0 +1,28 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Dto.Revit.Core.Addin.Entrypoint.WebBrowser;
+using System;
+
+namespace Dto.Revit.Core.Addin.Entrypoint.RevitCommands
+{
+  [Transaction(TransactionMode.Manual)]
+  sealed class DtoPlatformDevelopment : IExternalCommand
+  {
+    public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+      try
+      {
+        var browserWindow = RevitAddin.Build().GetService<BrowserWindowHolder>();
+        var str = nameof(DtoPlatformDevelopment);
+        browserWindow.Show(commandData, str);
+        return Result.Succeeded;
+      }
+      catch (Exception ex)
+      {
+        message = ex.Message;
+        return Result.Failed;
+      }
+    }
+  }
+}

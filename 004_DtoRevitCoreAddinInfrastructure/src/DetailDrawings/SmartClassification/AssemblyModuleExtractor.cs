@@ -1,0 +1,18 @@
+namespace Dto.Revit.Core.Addin.Infrastructure.DetailDrawings.SmartClassification;
+
+using Autodesk.Revit.DB;
+using Application.Features.SmartClassification.DTOs;
+using Application.Features.SmartClassification.Interfaces;
+using Strategies.Abstractions;
+
+internal sealed class AssemblyModuleExtractor(
+    IAssemblyModuleExtractionStrategyFactory assemblyModuleExtractionStrategyFactory) : IAssemblyModuleExtractor
+{
+    public PredictedAssemblyModules[] ExtractModules(string assemblyName, View activeView)
+    {
+        var assemblyStrategy = assemblyModuleExtractionStrategyFactory.CreateStrategy(assemblyName);
+
+        var predictedAssemblyModules = assemblyStrategy.GetAssemblyModules(activeView);
+        return predictedAssemblyModules;
+    }
+}
