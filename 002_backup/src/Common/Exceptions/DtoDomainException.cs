@@ -9,10 +9,10 @@ public sealed class DtoDomainException : Exception
 
     public string ErrorMessage { get; private set; } = "";
 
-    public DtoDomainException(string errorCode, string errorMessage) : base(errorMessage)
+    public DtoDomainException(string errorCode, string message) : base(message)
     {
         ErrorCode = errorCode.ToSnakeCase();
-        ErrorMessage = errorMessage;
+        ErrorMessage = message;
     }
 
     public DtoDomainException(string errorCode, string errorMessage, Exception innerException) : base(errorMessage, innerException)

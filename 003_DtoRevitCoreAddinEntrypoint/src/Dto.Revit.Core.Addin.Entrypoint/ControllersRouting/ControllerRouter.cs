@@ -17,8 +17,10 @@ internal static class ControllerRouter
 
     private static void InitializeRouteMappings()
     {
-        var controllers = Assembly.GetExecutingAssembly().GetTypes();
-        foreach (var controllerType in controllers)
+        Type[] controllers;
+        try { controllers = Assembly.GetExecutingAssembly().GetTypes(); }
+        catch (ReflectionTypeLoadException exception) { controllers = exception.Types; } // Mono does not load the WPF window's type
+        foreach (var controllerType in controllers.Where(type => type?.GetCustomAttribute<RevitRoute>() != null))
         {
             var controllerRoute = GetRoute(controllerType);
             var methods = controllerType.GetMethods(BindingFlags.Instance | BindingFlags.Public)

@@ -1,7 +1,5 @@
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Structure;
 using Dto.Revit.Core.Addin.Application.Revit.Extensions;
-using Dto.Shared.Requests;
 using System;
 
 namespace Dto.Revit.Core.Addin.Infrastructure.DetailDrawings;

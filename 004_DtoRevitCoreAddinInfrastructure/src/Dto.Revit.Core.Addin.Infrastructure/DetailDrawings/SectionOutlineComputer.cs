@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using Dto.Revit.Core.Addin.Application.Revit.Extensions;
-using Dto.Shared.Requests;
 using System;
 using System.Collections.Generic;
 using System.Linq;

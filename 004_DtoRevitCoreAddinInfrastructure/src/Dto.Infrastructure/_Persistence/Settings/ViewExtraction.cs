@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using Dto.Revit.Core.Addin.Application.Features.SmartClassification.Queries.GetSmartCompanyLibrary;
+using Dto.Revit.Core.Addin.Application.Revit.Extensions;
 using Dto.Revit.Core.Addin.Domain.GeometryExtraction;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using Dto.Revit.Core.Addin.Domain.GeometryExtraction;
-using Dto.Revit.Core.Addin.Domain.GeometryExtraction.Abstractions;
 using Dto.Revit.Core.Addin.Infrastructure.GeometryExtraction.Extensions;
 using Dto.Revit.Core.Addin.Infrastructure.GeometryExtraction.GeometryPaths.Abstractions;
 using Dto.Revit.Core.Addin.Infrastructure.GeometryExtraction.Strategies.Abstractions;

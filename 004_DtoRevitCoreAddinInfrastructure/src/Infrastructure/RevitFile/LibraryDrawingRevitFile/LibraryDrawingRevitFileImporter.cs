@@ -6,7 +6,6 @@ using Dto.Revit.Core.Addin.Application.Features.RevitFile.DTOs;
 using Dto.Revit.Core.Addin.Application.Features.RevitFile.Interfaces;
 using Dto.Revit.Core.Addin.Application.Features.RevitTasks.Interfaces;
 using Dto.Revit.Core.Addin.Application.Revit;
-using Dto.Revit.Core.Addin.Infrastructure.Cache;
 using Dto.Revit.Core.Addin.Infrastructure.RevitFile.CommonRevitFile;
 
 namespace Dto.Revit.Core.Addin.Infrastructure.RevitFile.LibraryDrawingRevitFile;

@@ -1,9 +1,6 @@
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Dto.Revit.Core.Addin.Application.Common.Extensions;
-using Dto.Revit.Core.Addin.Application.Features.DetailDrawings.Extensions;
-using Dto.Revit.Core.Addin.Application.Features.DetailDrawings.Helpers;
 using Dto.Revit.Core.Addin.Application.Features.DetailDrawings.Interfaces;
 
 namespace Dto.Revit.Core.Addin.Entrypoint.RevitCommands

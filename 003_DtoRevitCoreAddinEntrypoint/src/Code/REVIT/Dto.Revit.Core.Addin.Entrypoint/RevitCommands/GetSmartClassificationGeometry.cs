@@ -4,10 +4,8 @@ using Autodesk.Revit.UI;
 using Dto.Revit.Addin.Framework.InversionOfControlContainer.Abstractions;
 using Dto.Revit.Core.Addin.Application.Features.SmartClassification.Interfaces;
 using System.IO;
-using Dto.Revit.Core.Addin.Application.Services;
 using System.Windows.Forms;
 using Newtonsoft.Json;
-using Dto.Revit.Core.Addin.Infrastructure.Utils;
 
 namespace Dto.Revit.Core.Addin.Entrypoint.RevitCommands
 {

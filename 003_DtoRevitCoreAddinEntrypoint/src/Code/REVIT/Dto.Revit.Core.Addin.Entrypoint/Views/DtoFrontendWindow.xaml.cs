@@ -11,10 +11,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Autodesk.Revit.DB.Events;
 using System.Windows.Controls.Primitives;
 using Dto.Revit.Core.Addin.Application.Features.DetailDrawings.Interfaces;
-using Dto.Revit.Core.Addin.Application.Features.DetailDrawings.Helpers;
 
 namespace Dto.Revit.Core.Addin.Entrypoint.Views
 {

@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using Dto.Revit.Addin.Framework.Extensions;
 using Dto.Revit.Core.Addin.Application.Features.SmartClassification.DTOs;
 using Dto.Revit.Core.Addin.Application.Features.SmartClassification.Queries.GetModulesForAssembly;
 using Dto.Revit.Core.Addin.Application.Revit.Extensions;

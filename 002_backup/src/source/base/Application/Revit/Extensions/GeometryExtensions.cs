@@ -189,7 +189,7 @@ namespace Dto.Revit.Core.Addin.Application.Revit.Extensions
             return lines;
         }
 
-        public static Line Intersection(Line ray, IEnumerable<Line> outline)
+        public static Line Intersection(this Line ray, IEnumerable<Line> outline)
         {
             var intersections = new List<XYZ>();
             foreach( var line in outline )

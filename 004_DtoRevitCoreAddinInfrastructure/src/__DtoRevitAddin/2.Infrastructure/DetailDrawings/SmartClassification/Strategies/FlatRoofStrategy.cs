@@ -59,7 +59,7 @@ internal sealed class FlatRoofStrategy : IAssemblyModuleExtractionStrategy
     private static SupportedAssemblyModule DetermineInnerModule(SmartLayersStructure compoundStructure)
     {
         var structureLayers = compoundStructure.GetStructureLayers().ToArray();
-        bool AnyLayerContainsKeyword(string[] keyWords) =>
+        bool AnyLayerContainsKeyword(HashSet<string> keyWords) =>
             structureLayers.AnyLayerContainsKeyword(keyWords, SearchScope.MaterialName);
 
         if (AnyLayerContainsKeyword(StructuralLayersKeywords.WoodFraming))

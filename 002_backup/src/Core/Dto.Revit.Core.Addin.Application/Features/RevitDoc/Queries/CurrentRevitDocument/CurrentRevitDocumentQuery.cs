@@ -6,7 +6,6 @@ using Autodesk.Revit.Exceptions;
 using Dto.Revit.Addin.Framework.Mediator.Abstractions;
 using Dto.Revit.Core.Addin.Application.Common.Exceptions;
 using Dto.Revit.Core.Addin.Application.Features.DtoProjectLinking.Interfaces;
-using Dto.Revit.Core.Addin.Application.Features.RevitDoc.ErrorCodes;
 using Dto.Revit.Core.Addin.Application.Features.RevitTasks.Interfaces;
 using Dto.Revit.Core.Addin.Application.Revit.Extensions;
 

@@ -1,0 +1,30 @@
+namespace Dto.Revit.Core.Addin.Domain.DataStructures;
+
+/// <summary>
+/// Linked list taken out of a list of items: its tail is the first item that can start it (else the first item),
+/// then each next node is an item that follows the node taken before it, while there is one.
+/// </summary>
+public sealed class DtoLinkedList<T>
+{
+    public DtoLinkedListNode<T> Tail { get; }
+
+    public DtoLinkedList(List<T> items, Func<T, bool> canStart, Func<T, DtoLinkedListNode<T>, bool> follows)
+    {
+        Tail = Take(items, Math.Max(items.FindIndex(x => canStart(x)), 0));
+
+        var last = Tail;
+        int index;
+        while ((index = items.FindIndex(x => follows(x, last))) >= 0)
+        {
+            last.Next = Take(items, index);
+            last = last.Next;
+        }
+    }
+
+    private static DtoLinkedListNode<T> Take(List<T> items, int index)
+    {
+        var node = new DtoLinkedListNode<T>(items[index]);
+        items.RemoveAt(index);
+        return node;
+    }
+}

@@ -1,0 +1,25 @@
+using System.Linq;
+using Autodesk.Revit.UI;
+using Dto.Revit.Core.Addin.Application.Common.Interfaces;
+using Dto.Revit.Core.Addin.Entrypoint.Views;
+
+namespace Dto.Revit.Core.Addin.Entrypoint.WebBrowser;
+
+internal sealed class BrowserWindowHolder
+{
+    private readonly IConfiguration configuration;
+    private DtoFrontendWindow? window;
+
+    public BrowserWindowHolder(IConfiguration configuration)
+    {
+        this.configuration = configuration;
+    }
+
+    public void Show(ExternalCommandData commandData, string commandName)
+    {
+        var url = configuration.RibbonButtons.First(x => x.Command == commandName).Url;
+        window?.Close();
+        window = new DtoFrontendWindow(commandData, url);
+        window.Show();
+    }
+}

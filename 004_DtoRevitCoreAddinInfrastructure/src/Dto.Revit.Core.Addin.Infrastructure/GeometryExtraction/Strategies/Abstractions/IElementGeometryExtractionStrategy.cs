@@ -1,0 +1,8 @@
+using Autodesk.Revit.DB;
+
+namespace Dto.Revit.Core.Addin.Infrastructure.GeometryExtraction.Strategies.Abstractions;
+
+internal interface IElementGeometryExtractionStrategy
+{
+    IEnumerable<GeometryObject> GetGeometries(Element element, View view);
+}

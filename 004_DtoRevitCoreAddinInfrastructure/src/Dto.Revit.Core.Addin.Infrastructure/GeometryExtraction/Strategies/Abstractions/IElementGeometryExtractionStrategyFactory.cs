@@ -1,0 +1,8 @@
+using Dto.Revit.Core.Addin.Domain.GeometryExtraction;
+
+namespace Dto.Revit.Core.Addin.Infrastructure.GeometryExtraction.Strategies.Abstractions;
+
+internal interface IElementGeometryExtractionStrategyFactory
+{
+    IElementGeometryExtractionStrategy CreateStrategy(ElementGeometryType geometryType);
+}

@@ -1,0 +1,8 @@
+namespace Dto.Revit.Core.Addin.Infrastructure.RevitElementAssembly;
+
+internal enum SearchScope
+{
+    All,
+    MaterialName,
+    FunctionName
+}
