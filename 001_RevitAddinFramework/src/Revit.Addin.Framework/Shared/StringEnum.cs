@@ -1,5 +1,8 @@
+using Newtonsoft.Json;
+
 namespace Dto.Shared;
 
+[JsonConverter(typeof(StringEnumConverter))]
 public abstract class StringEnum(string value)
 {
     public string Value { get; } = value;
@@ -11,4 +14,16 @@ public abstract class StringEnum(string value)
     public override string ToString() => Value;
 
     public static implicit operator string(StringEnum stringEnum) => stringEnum.Value;
+
+    private sealed class StringEnumConverter : JsonConverter
+    {
+        public override bool CanRead => false;
+
+        public override bool CanConvert(Type objectType) => typeof(StringEnum).IsAssignableFrom(objectType);
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => writer.WriteValue(value.ToString());
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer) =>
+            throw new NotSupportedException();
+    }
 }

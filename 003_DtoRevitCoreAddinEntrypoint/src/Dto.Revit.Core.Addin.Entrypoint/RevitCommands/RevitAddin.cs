@@ -27,9 +27,9 @@ internal static class RevitAddin
         services.RegisterSingleton<RevitViewsSocketController>();
 
         var proxy = new ChromiumWebBrowserProxy();
-        services.RegisterSingleton(proxy);
         services.RegisterSingleton<IChromiumWebBrowserProxy>(proxy);
-        services.RegisterSingleton<IWebBrowserBuilder, WebBrowserBuilder>();
+        // A factory: Mono (no WPF) must not load the WPF browser's class when the container is built.
+        services.RegisterSingleton<IWebBrowserBuilder>(_ => new WebBrowserBuilder(proxy));
         services.RegisterSingleton<BrowserWindowHolder>();
 
         return serviceProvider = services.BuildContainer();

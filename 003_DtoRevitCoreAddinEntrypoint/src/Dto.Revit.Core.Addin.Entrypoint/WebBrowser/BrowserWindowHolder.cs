@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Autodesk.Revit.UI;
 using Dto.Revit.Core.Addin.Application.Common.Interfaces;
@@ -8,7 +9,7 @@ namespace Dto.Revit.Core.Addin.Entrypoint.WebBrowser;
 internal sealed class BrowserWindowHolder
 {
     private readonly IConfiguration configuration;
-    private DtoFrontendWindow? window;
+    private Action? closeWindow; // no WPF-typed field: Mono loads this class when the container is built
 
     public BrowserWindowHolder(IConfiguration configuration)
     {
@@ -18,8 +19,9 @@ internal sealed class BrowserWindowHolder
     public void Show(ExternalCommandData commandData, string commandName)
     {
         var url = configuration.RibbonButtons.First(x => x.Command == commandName).Url;
-        window?.Close();
-        window = new DtoFrontendWindow(commandData, url);
+        closeWindow?.Invoke();
+        var window = new DtoFrontendWindow(commandData, url);
+        closeWindow = window.Close;
         window.Show();
     }
 }
