@@ -1,6 +1,4 @@
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using Dto.Revit.Core.Addin.Entrypoint.ControllersRouting;
 using Dto.Revit.Core.Addin.Entrypoint.SignalRHubClients;
@@ -17,10 +15,7 @@ public sealed class HubRouteTests : JobFixture
     [Fact]
     public async Task TheHubGetsTheViewsOfTheModelAndNothingForAnUnknownRoute()
     {
-        var free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        var port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
+        var port = FreePort();
         // The hub is built in the tests' configuration: <root>/tests/<project>/bin/<configuration>/net48 -> <root>/stubs/DtoHub/bin/...
         var bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
         var hubDll = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "DtoHub", "bin", bin.Parent.Name, "net10.0", "DtoHub.dll");

@@ -1,23 +1,10 @@
 using Autodesk.Revit.DB;
-using Dto.Revit.Core.Addin.Application.Common;
 using Dto.Revit.Core.Addin.Application.Features.DetailDrawings.Commands.GenerateCallouts2D;
 using Dto.Revit.Core.Addin.Application.Features.DetailDrawings.Commands.ImportBimComponent;
 using Dto.Revit.Core.Addin.Application.Features.DetailDrawings.Commands.ImportDiagram;
-using Dto.Revit.Core.Addin.Application.Features.RevitDoc.Commands.AddDtoProjectId;
 using Dto.Revit.Core.Addin.Entrypoint.Controllers.Abstractions;
 
 namespace Dto.Revit.Core.Addin.Tests.Jobs;
-
-internal static class ProjectLinking
-{
-    // The front end links the opened project first and then names it by that id.
-    public static async Task<string> LinkProject(this JobFixture job)
-    {
-        var controller = job.Get<IRevitDocController>();
-        var project = (await controller.GetOpenedRevitDocuments(new DtoMessage())).Projects.Single();
-        return (await controller.AddLinkedRevitProjectIdentifier(new AddLinkedRevitProjectIdentifierRequest { RevitProject = project })).DocumentId.ToString();
-    }
-}
 
 public sealed class DetailDrawingJobsTests : JobFixture
 {
@@ -30,7 +17,7 @@ public sealed class DetailDrawingJobsTests : JobFixture
     [Fact]
     public async Task CalloutsAreGeneratedWhereTheCutElementsMeetInASectionOnly()
     {
-        var request = new GenerateCallouts2DRequest { RequestId = "c1", DocumentId = await this.LinkProject(), ViewUniqueId = "view-section-1" };
+        var request = new GenerateCallouts2DRequest { RequestId = "c1", DocumentId = await LinkProject(), ViewUniqueId = "view-section-1" };
         List<View> Callouts() => new FilteredElementCollector(Document).OfClass(typeof(View)).Cast<View>().Where(x => x.GetCalloutParentId() == View("Section 1").Id).ToList();
 
         Assert.Equal("c1", (await Controller.GenerateCallouts2D(request)).RequestId);

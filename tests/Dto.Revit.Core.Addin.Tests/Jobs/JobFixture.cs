@@ -5,9 +5,13 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using CefSharp;
 using Dto.Revit.Addin.Framework.InversionOfControlContainer.Abstractions;
+using Dto.Revit.Core.Addin.Application.Common;
 using Dto.Revit.Core.Addin.Application.Common.Interfaces;
+using Dto.Revit.Core.Addin.Application.Features.RevitDoc.Commands.AddDtoProjectId;
+using Dto.Revit.Core.Addin.Entrypoint.Controllers.Abstractions;
 using Dto.Revit.Core.Addin.Entrypoint.RevitCommands;
 using Dto.Revit.Core.Addin.Entrypoint.WebBrowser;
+using Dto.Revit.Core.Addin.Tests.Infrastructure;
 using Newtonsoft.Json.Linq;
 using RevitApplication = Autodesk.Revit.ApplicationServices.Application;
 
@@ -50,7 +54,15 @@ public abstract class JobFixture : IDisposable
     // What Revit hands a command whose button is pressed now.
     internal ExternalCommandData CommandData => new(UiApp);
 
-    internal View View(string name) => new FilteredElementCollector(Document).OfClass(typeof(View)).Cast<View>().Single(x => x.Name == name);
+    internal View View(string name) => Document.View(name);
+
+    // The front end links the opened project first and then names it by that id.
+    internal async Task<string> LinkProject()
+    {
+        var controller = Get<IRevitDocController>();
+        var project = (await controller.GetOpenedRevitDocuments(new DtoMessage())).Projects.Single();
+        return (await controller.AddLinkedRevitProjectIdentifier(new AddLinkedRevitProjectIdentifierRequest { RevitProject = project })).DocumentId.ToString();
+    }
 
     internal string CopyOf(string name)
     {
@@ -74,10 +86,7 @@ public abstract class JobFixture : IDisposable
     // Serves the bytes at http://127.0.0.1:<free port>/ (any path below it) until the test ends.
     internal string Serve(byte[] bytes)
     {
-        var free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        var url = $"http://127.0.0.1:{((IPEndPoint)free.LocalEndpoint).Port}/";
-        free.Stop();
+        var url = $"http://127.0.0.1:{FreePort()}/";
         var listener = new HttpListener { Prefixes = { url } };
         listener.Start();
         listeners.Add(listener);
@@ -92,6 +101,15 @@ public abstract class JobFixture : IDisposable
             }
         });
         return url;
+    }
+
+    internal static int FreePort()
+    {
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        var port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        return port;
     }
 
     public void Dispose()

@@ -14,7 +14,7 @@ public sealed class SmartClassificationJobsTests : JobFixture
     [Fact]
     public async Task TheLinkedCalloutGivesTheGraphOfTheElementsItCuts()
     {
-        var request = new SmartDesignSessionRequest { RequestId = "g1", DocumentId = await this.LinkProject(), ViewUniqueId = "view-detail-1" };
+        var request = new SmartDesignSessionRequest { RequestId = "g1", DocumentId = await LinkProject(), ViewUniqueId = "view-detail-1" };
 
         var geometry = (await Get<IRevitDetailDrawingController>().GetSmartClassificationGeometry(request)).Result;
         var session = (await Get<ISmartClassificationController>().GetSmartDesignSession(request)).Result;
@@ -36,7 +36,7 @@ public sealed class SmartClassificationJobsTests : JobFixture
     {
         var request = new GetModulesForAssemblyRequest
         {
-            RequestId = "m1", DocumentId = await this.LinkProject(), ViewUniqueId = "view-detail-1", AssemblyName = "Exterior Wall",
+            RequestId = "m1", DocumentId = await LinkProject(), ViewUniqueId = "view-detail-1", AssemblyName = "Exterior Wall",
             AvailableModules = new[] { ("Inner", "WD"), ("Inner", "MU"), ("Outer", "RS"), ("Outer", "VN") }
                 .Select(x => new AssemblyModuleViewModel { ModuleType = x.Item1, ModuleName = x.Item2, ModuleKey = x.Item2 }).ToArray()
         };
