@@ -7,13 +7,11 @@ public class ChromiumWebBrowser : Control, IWebBrowser
 {
     public string Address { get; set; }
 
+    public bool IsDisposed { get; }
+
     public IJavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptObjectRepository();
 
     public void ExecuteScriptAsync(string script)
-    {
-    }
-
-    public void ShowDevTools()
     {
     }
 }

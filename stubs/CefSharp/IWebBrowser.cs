@@ -1,4 +1,5 @@
-// Stand-in for CefSharp (CefSharp.dll): the browser seen without WPF, and its JavaScript object repository.
+// Stand-in for CefSharp (CefSharp.dll): the browser seen without WPF, its JavaScript object repository, and the dev tools
+// (an extension method, as in CefSharp).
 namespace CefSharp;
 
 public interface IWebBrowser
@@ -9,7 +10,7 @@ public interface IWebBrowser
 public interface IJavascriptObjectRepository
 {
     bool IsBound(string name);
-    void Register(string name, object objectToBind);
+    void Register(string name, object objectToBind, bool isAsync = false);
 }
 
 internal sealed class JavascriptObjectRepository : IJavascriptObjectRepository
@@ -18,5 +19,12 @@ internal sealed class JavascriptObjectRepository : IJavascriptObjectRepository
 
     public bool IsBound(string name) => objects.ContainsKey(name);
 
-    public void Register(string name, object objectToBind) => objects.Add(name, objectToBind);
+    public void Register(string name, object objectToBind, bool isAsync = false) => objects.Add(name, objectToBind);
+}
+
+public static class WebBrowserExtensions
+{
+    public static void ShowDevTools(this IWebBrowser browser)
+    {
+    }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Revit (Revit.exe): plays Revit's part for a run. Usage: RevitHost.exe <manifest.addin> <model file>,
-// then lines on standard input: `run <command class name>`, `view <view name>`, `quit`.
+// then lines on standard input: `run <command class name>` (an IExternalCommand of the assembly that the manifest's
+// Application entry names, as a ribbon button names it), `view <view name>`, `quit`.
 using System.Reflection;
 using System.Xml.Linq;
 using Autodesk.Revit.ApplicationServices;
@@ -7,17 +8,23 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
 var manifestPath = Path.GetFullPath(args[0]);
-var commands = new Dictionary<string, Type>();
-foreach (var addIn in XDocument.Load(manifestPath).Root.Elements("AddIn").Where(a => (string)a.Attribute("Type") == "Command"))
+// A ribbon button names a command class of the assembly that the manifest's Application entry names.
+var application = XDocument.Load(manifestPath).Root.Elements("AddIn").Single(a => (string)a.Attribute("Type") == "Application");
+var assembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(manifestPath), (string)application.Element("Assembly")));
+Type[] types;
+try
 {
-    var assembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(manifestPath), (string)addIn.Element("Assembly")));
-    var type = assembly.GetType((string)addIn.Element("FullClassName"), true);
-    commands[type.Name] = type;
+    types = assembly.GetTypes();
+}
+catch (ReflectionTypeLoadException exception)
+{
+    // Mono does not load the WPF window's type
+    types = exception.Types;
 }
 
 var uiApplication = new UIApplication(new Application());
 var uiDocument = uiApplication.OpenAndActivateDocument(args[1]);
-Console.WriteLine($"{uiDocument.Document.Title}: {uiDocument.ActiveView?.Name}. Commands: {string.Join(", ", commands.Keys)}");
+Console.WriteLine($"{uiDocument.Document.Title}: {uiDocument.ActiveView?.Name}");
 
 string line;
 while ((line = Console.ReadLine()) != null)
@@ -26,7 +33,7 @@ while ((line = Console.ReadLine()) != null)
     var argument = words.Length > 1 ? words[1].Trim() : "";
     switch (words[0])
     {
-        case "run" when commands.TryGetValue(argument, out var commandType):
+        case "run" when types.FirstOrDefault(type => type?.Name == argument) is { } commandType && typeof(IExternalCommand).IsAssignableFrom(commandType):
             var message = "";
             Result result;
             try

@@ -2,6 +2,7 @@ using System.Collections;
 using System.IO;
 using System.Reflection;
 using System.Xml.Linq;
+using Autodesk.Revit.UI;
 using Dto.Revit.Core.Addin.Entrypoint;
 using Dto.Revit.Core.Addin.Entrypoint.Configuration;
 using Dto.Revit.Core.Addin.Entrypoint.Controllers;
@@ -32,15 +33,16 @@ public class EntrypointTests
     }
 
     [Fact]
-    public void AppsettingsGiveEveryCommandOfTheManifestAButtonWithItsIcon()
+    public void TheManifestNamesTheApplicationWhoseAssemblyHoldsEveryButtonsCommandAndIcon()
     {
         var configuration = ConfigurationProvider.ReadConfiguration();
         var assembly = typeof(RevitAddin).Assembly;
-        var classes = XDocument.Load(Path.Combine(Path.GetDirectoryName(assembly.Location), "Dto.Revit.Core.Addin.Entrypoint.addin")).Root.Elements("AddIn")
-            .ToLookup(addIn => (string)addIn.Attribute("Type"), addIn => assembly.GetType((string)addIn.Element("FullClassName"), true));
+        var addIn = XDocument.Load(Path.Combine(Path.GetDirectoryName(assembly.Location), "Dto.Revit.Core.Addin.Entrypoint.addin")).Root.Elements("AddIn").Single();
 
-        Assert.Equal(typeof(DtoRevitApplication), classes["Application"].Single());
-        Assert.Equal(classes["Command"].Select(type => type.Name).OrderBy(name => name), configuration.RibbonButtons.Select(button => button.Command).OrderBy(name => name));
+        Assert.Equal("Application", (string)addIn.Attribute("Type"));
+        Assert.Equal(Path.GetFileName(assembly.Location), (string)addIn.Element("Assembly"));
+        Assert.Equal(typeof(DtoRevitApplication), assembly.GetType((string)addIn.Element("FullClassName"), true));
+        Assert.All(configuration.RibbonButtons, button => Assert.True(typeof(IExternalCommand).IsAssignableFrom(assembly.GetType($"{typeof(RevitAddin).Namespace}.{button.Command}", true))));
         Assert.All(configuration.RibbonButtons, button => Assert.NotNull(assembly.GetManifestResourceStream($"{assembly.GetName().Name}.Assets.Icons.{button.IconImage}")));
         Assert.Equal("https://dto.example.com/manual", configuration.RibbonButtons.Single(button => button.Command == nameof(OpenUserManual)).Url);
         Assert.Equal("Production", configuration.RevitAddinEnvironment);

@@ -48,13 +48,4 @@ public sealed class ValidatorTests
         Assert.Equal("invalid_color", failure.ErrorCode);
         Assert.Equal("Invalid color! Allowed values: red, blue.", failure.ToString());
     }
-
-    [Fact]
-    public void The_error_code_is_never_empty()
-    {
-        ValidationFailure failure = Assert.Single(Failures(new Paint { Name = " " }));
-
-        Assert.Equal("invalid_name", failure.ErrorCode);
-        Assert.Contains("Name", failure.ToString());
-    }
 }

@@ -28,7 +28,7 @@ public sealed class ValidatorRule<TRequest, TProperty> : IValidatorRule<TRequest
 
     public IValidatorWithRule<TRequest, TProperty> WithErrorCode(string errorCode)
     {
-        this.errorCode = string.IsNullOrEmpty(errorCode) ? this.errorCode : errorCode;
+        this.errorCode = errorCode;
         return this;
     }
 

@@ -18,8 +18,15 @@ internal static class ControllerRouter
     private static void InitializeRouteMappings()
     {
         Type[] controllers;
-        try { controllers = Assembly.GetExecutingAssembly().GetTypes(); }
-        catch (ReflectionTypeLoadException exception) { controllers = exception.Types; } // Mono does not load the WPF window's type
+        try
+        {
+            controllers = Assembly.GetExecutingAssembly().GetTypes();
+        }
+        catch (ReflectionTypeLoadException exception)
+        {
+            // Mono does not load the WPF window's type
+            controllers = exception.Types;
+        }
         foreach (var controllerType in controllers.Where(type => type?.GetCustomAttribute<RevitRoute>() != null))
         {
             var controllerRoute = GetRoute(controllerType);

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using System.Windows;
+using CefSharp;
 using CefSharp.Wpf;
 using Dto.Revit.Core.Addin.Application.Common.Interfaces;
 
@@ -7,10 +8,12 @@ namespace Dto.Revit.Core.Addin.Entrypoint.WebBrowser;
 
 internal sealed class WebBrowserBuilder : IWebBrowserBuilder
 {
-    private readonly ChromiumWebBrowser browser = new ChromiumWebBrowser();
+    private readonly ChromiumWebBrowserProxy proxy;
+    private ChromiumWebBrowser browser = new ChromiumWebBrowser();
 
     public WebBrowserBuilder(ChromiumWebBrowserProxy proxy)
     {
+        this.proxy = proxy;
         proxy.Browser = browser;
     }
 
@@ -23,7 +26,7 @@ internal sealed class WebBrowserBuilder : IWebBrowserBuilder
     public IWebBrowserBuilder RegisterSharedObject<T>(T sharedObject, string sharedObjectName)
     {
         if (!browser.JavascriptObjectRepository.IsBound(sharedObjectName))
-            browser.JavascriptObjectRepository.Register(sharedObjectName, sharedObject);
+            browser.JavascriptObjectRepository.Register(sharedObjectName, sharedObject, isAsync: true);
         return this;
     }
 
@@ -32,5 +35,11 @@ internal sealed class WebBrowserBuilder : IWebBrowserBuilder
 
     public void ShowDevTools() => browser.ShowDevTools();
 
-    public UIElement? GetBrowser() => browser;
+    public UIElement? GetBrowser()
+    {
+        // CefSharp disposes the browser when the window that held it closes: the next window gets a new one.
+        if (browser.IsDisposed)
+            proxy.Browser = browser = new ChromiumWebBrowser();
+        return browser;
+    }
 }

@@ -13,7 +13,6 @@ internal sealed class ElementSection
     public Transform TransformFromXY { get; private set; }
     public BoundingBoxXYZ LocalBounds { get; private set; }
     public XYZ Centroid { get; private set; }
-    public Line MinorLine { get; private set; }
     public Line MajorLine { get; private set; }
     public bool PerpendicularCut { get; private set; }
     public string Function { get; private set; }
@@ -49,7 +48,6 @@ internal sealed class ElementSection
         section.TransformFromXY = orientationComputer.ComputeTransformFromXY();
         section.LocalBounds = outlineComputer.ComputeLocalBounds();
         section.Centroid = outlineComputer.ComputeCentroid();
-        section.MinorLine = definingLineComputer.ComputeMinorLine();
         section.MajorLine = definingLineComputer.ComputeMajorLine();
         section.PerpendicularCut = orientationComputer.ComputePerpendicularCut();
         section.Function = functionComputer.ComputeFunction(element, section.PerpendicularCut);
