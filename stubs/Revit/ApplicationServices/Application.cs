@@ -17,6 +17,7 @@ public class Application
 
     public string VersionNumber => "2024";
     public string VersionName => $"Autodesk Revit {VersionNumber}";
+    public double ShortCurveTolerance => Line.ShortCurveTolerance;
     public List<Document> Documents { get; } = new();
     public string SharedParametersFilename { get; set; }
     public Creation.Application Create { get; } = new();

@@ -1,10 +1,12 @@
 using System.Diagnostics;
+using System.Reactive.Subjects;
 using System.Reflection;
 using Dto.Revit.Core.Addin.Entrypoint.ControllersRouting;
 using Dto.Revit.Core.Addin.Entrypoint.SignalRHubClients;
 using Dto.Revit.Core.Addin.Infrastructure.Websocket;
 using Dto.Revit.Core.Addin.Tests.Jobs;
 using Newtonsoft.Json.Linq;
+using Websocket.Client;
 
 namespace Dto.Revit.Core.Addin.Tests.Hub;
 
@@ -45,15 +47,31 @@ public sealed class HubRouteTests : JobFixture
         finally
         {
             hub.Kill();
-            // The add-in keeps its websocket for Revit's lifetime; close it here, else it keeps the test host from exiting.
+            // The add-in keeps its websocket for Revit's lifetime; close it here (pinging), else it keeps the test host from exiting.
             if (client != null)
-            {
-                var flags = BindingFlags.NonPublic | BindingFlags.Instance;
-                var socket = (DtoWebsocketClient)typeof(DtoRevitHubClient).GetField("dtoWebsocketClient", flags).GetValue(client);
-                socket.Running = false;
-                ((IDisposable)typeof(DtoWebsocketClient).GetField("websocketClient", flags).GetValue(socket)).Dispose();
-            }
+                ((DtoWebsocketClient)typeof(DtoRevitHubClient).GetField("dtoWebsocketClient", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client)).Dispose();
         }
+    }
+
+    public sealed class Receiver : List<string>
+    {
+        public void RevitRequest(string endpoint) => Add(endpoint);
+    }
+
+    // The hub may send several records in one websocket message; the client may be disposed while it still tries to connect.
+    [Fact]
+    public void EachRecordOfAMessageIsInvokedAndAClientStillConnectingIsDisposed()
+    {
+        var receiver = new Receiver();
+        using var socket = DtoWebsocketClient.Create(new Uri($"ws://127.0.0.1:{FreePort()}/api/hubs/revit"));
+        socket.On(receiver);
+        var websocket = typeof(DtoWebsocketClient).GetField("websocketClient", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(socket);
+        var received = (ISubject<ResponseMessage>)websocket.GetType().GetField("_messageReceivedSubject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(websocket);
+
+        received.OnNext(ResponseMessage.TextMessage("{\"type\":1,\"target\":\"RevitRequest\",\"arguments\":[\"revit/views/all\"]}\u001e" +
+            "{\"type\":6}\u001e{\"type\":1,\"target\":\"RevitRequest\",\"arguments\":[\"revit/views/current\"]}\u001e"));
+
+        Assert.Equal(["revit/views/all", "revit/views/current"], receiver);
     }
 
     private static Task<string> ReadUntil(Process hub, string start) => Within(Task.Run(() =>

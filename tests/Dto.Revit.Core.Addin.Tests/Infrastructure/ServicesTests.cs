@@ -2,6 +2,7 @@ using Dto.Revit.Core.Addin.Application.Common.Exceptions;
 using Dto.Revit.Core.Addin.Application.Common.Interfaces;
 using Dto.Revit.Core.Addin.Domain.Enums;
 using Dto.Revit.Core.Addin.Infrastructure.Resilience;
+using Dto.Revit.Core.Addin.Infrastructure.RevitTasks;
 using Dto.Revit.Core.Addin.Infrastructure.Services;
 using Dto.Revit.Core.Addin.Infrastructure.Storage;
 
@@ -39,6 +40,31 @@ public sealed class ServicesTests
 
         Assert.Equal(expected, result);
         Assert.Equal(3, calls);
+    }
+
+    // Revit runs the handler on its main thread, which cannot run what is posted to its context while it waits for the handler.
+    private sealed class WaitingMainThreadContext : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback d, object? state) { }
+    }
+
+    [Fact]
+    public void RevitTask_finishes_an_async_handler_on_a_main_thread_that_waits_for_it()
+    {
+        Task<int>? result = null;
+        var main = new Thread(() =>
+        {
+            SynchronizationContext.SetSynchronizationContext(new WaitingMainThreadContext());
+            result = new RevitTask(new RevitContext()).RunAsync(async app =>
+            {
+                await Task.Delay(10);
+                return 1;
+            });
+        }) { IsBackground = true };
+
+        main.Start();
+        Assert.True(main.Join(TimeSpan.FromSeconds(10)));
+        Assert.Equal(1, result!.Result);
     }
 
     [Fact]

@@ -34,7 +34,7 @@ public sealed class SmartClassificationTests
 
     [Theory]
     [InlineData(0.1, true, false, false)]
-    [InlineData(0.25, true, true, false)]
+    [InlineData(0.25, false, true, false)]
     [InlineData(1.5, false, true, false)]
     [InlineData(2, false, false, true)]
     public void ThicknessCounter_ranges_the_layers_thickness_in_inches(double inches, bool lessThanMin, bool withinRange, bool greaterThanMax)
@@ -42,6 +42,20 @@ public sealed class SmartClassificationTests
         var counter = ThicknessCounter.RainscreenLookupFromLayers([new SmartLayer { Thickness = inches / 24 }, new SmartLayer { Thickness = inches / 24 }]);
 
         Assert.Equal((lessThanMin, withinRange, greaterThanMax), (counter.IsLessThanMin(), counter.IsWithinRange(), counter.IsGreaterThanMax()));
+    }
+
+    // Section C cuts a curtain wall, which hosts a glazed and an empty panel; plan C shows door 123, drawn by an upright and a 3 ft line.
+    [Fact]
+    public void Curtain_walls_their_panels_and_doors_drawn_in_plan_get_their_functions_and_outlines()
+    {
+        List<ElementSection> Cut(string view, BuiltInCategory category) =>
+            new ElementSectionExtractor(ViewSetup.Create(Sections.View(view))).GetElementSections([category]);
+
+        Assert.Equal("CurtainWall_Wall", Cut("Section C", BuiltInCategory.OST_Walls).Single().Function);
+        Assert.Equal(["CurtainWall_GlazedPanel", "CurtainWall_UnknownPanel"],
+            new FilteredElementCollector(Sections).OfClass(typeof(Panel)).Select(x => new FunctionComputer().ComputeFunction(x, false)));
+        var door = Cut("Plan C", BuiltInCategory.OST_Doors).Single(x => x.Element.Id.ToString() == "123");
+        Assert.Equal(("Door", 3.0), (door.Function, door.Outlines.Single().Single().Length));
     }
 
     [Fact]

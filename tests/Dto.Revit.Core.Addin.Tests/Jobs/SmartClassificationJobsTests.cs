@@ -28,7 +28,7 @@ public sealed class SmartClassificationJobsTests : JobFixture
         Assert.Equal(new[] { "Floor_Concrete on Metal Deck", "Roof", "Wall_Concrete Masonry Units" }, graph["Nodes"].Select(x => (string)x["Type"]).Distinct().OrderBy(x => x));
         Assert.NotEmpty(graph["Edges"]);
         Assert.All(graph["Edges"], x => Assert.Contains((int)x["NodeTo"], nodes));
-        Assert.Equal(("S", "Finish1(Brick)", "Structure(Metal Deck)"), ((string)graph["ViewType"], (string)graph["CompoundStructures"][0][0], (string)graph["CompoundStructures"][1][3]));
+        Assert.Equal(("Section", "Finish1(Brick)", "Structure(Metal Deck)"), ((string)graph["ViewType"], (string)graph["CompoundStructures"][0][0], (string)graph["CompoundStructures"][1][3]));
     }
 
     [Fact]

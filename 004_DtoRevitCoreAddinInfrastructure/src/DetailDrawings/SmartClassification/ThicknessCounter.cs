@@ -34,7 +34,7 @@ internal sealed class ThicknessCounter
 
     public bool IsLessThanMin()
     {
-        return thickness <= min;
+        return thickness < min;
     }
 
     public bool IsWithinRange()

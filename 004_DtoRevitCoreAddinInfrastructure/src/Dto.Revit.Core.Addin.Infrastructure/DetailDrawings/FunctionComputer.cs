@@ -31,7 +31,7 @@ internal sealed class FunctionComputer
         if (element is Wall wall)
         {
             Wall stackOwner = wall.Document.GetElement(wall.StackedWallOwnerId) as Wall;
-            if (stackOwner is not null && !wall.IsStackedWall && !wall.IsStackedWallMember && stackOwner.CurtainGrid is not null)
+            if (stackOwner is null && !wall.IsStackedWall && !wall.IsStackedWallMember && wall.CurtainGrid is not null)
             {
                 sb.Append("CurtainWall_Wall");
             }
@@ -106,9 +106,9 @@ internal sealed class FunctionComputer
                     .GroupBy(x => x.MaterialElementId)
                     .ToDictionary(x => x.Key, x => x.Sum(y => y.Area))
                     .OrderByDescending(x => x.Value)
-                    .First()
+                    .FirstOrDefault()
                     .Key;
-                if (materialId.GetValue() > 0)
+                if (materialId?.GetValue() > 0)
                 {
                     if ((element.Document.GetElement(materialId) as Material).Transparency > 50)
                     {

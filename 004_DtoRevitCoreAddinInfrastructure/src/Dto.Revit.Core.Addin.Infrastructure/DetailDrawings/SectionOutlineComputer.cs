@@ -44,7 +44,11 @@ internal sealed class SectionOutlineComputer
                 var tessellation = curve.Tessellate().Select(p => p.Project(viewSetup.ViewPlane)!).ToList();
                 for (int i = 0; i < tessellation.Count - 1; i++)
                 {
-                    curveList.Add(Line.CreateBound(tessellation[i], tessellation[i + 1]));
+                    // Curves along the view direction project to a point, which makes no line.
+                    if (tessellation[i].DistanceTo(tessellation[i + 1]) >= element.Document.Application.ShortCurveTolerance)
+                    {
+                        curveList.Add(Line.CreateBound(tessellation[i], tessellation[i + 1]));
+                    }
                 }
             }
             outlines = new() { curveList };

@@ -38,8 +38,7 @@ internal sealed class SmartLayersStructure : IEnumerable<SmartLayer>
 
     public SmartLayersStructure WithReversedLayers()
     {
-        layers.Reverse();
-        return new SmartLayersStructure(metadata, layers);
+        return new SmartLayersStructure(metadata, layers.AsEnumerable().Reverse());
     }
 
     public IEnumerable<SmartLayer> GetOuterLayers()

@@ -1,5 +1,6 @@
 using Dto.Revit.Core.Addin.Application.Features.RevitTasks.Interfaces;
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Dto.Revit.Core.Addin.Infrastructure.RevitTasks
@@ -110,7 +111,17 @@ namespace Dto.Revit.Core.Addin.Infrastructure.RevitTasks
                     }
                     else if (FuncAsync is not null)
                     {
-                        result = FuncAsync(app).GetAwaiter().GetResult();
+                        // Revit's main thread waits here: what the function awaits must not resume through that thread's context.
+                        var context = SynchronizationContext.Current;
+                        SynchronizationContext.SetSynchronizationContext(null);
+                        try
+                        {
+                            result = FuncAsync(app).GetAwaiter().GetResult();
+                        }
+                        finally
+                        {
+                            SynchronizationContext.SetSynchronizationContext(context);
+                        }
                     }
                 }
                 catch (Exception e)

@@ -67,6 +67,11 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Services
                 {
                     task = Task.Run(SaveToFile);
                 }
+                else
+                {
+                    // The running saver may have found the queue empty already: the next one follows it.
+                    task = task.ContinueWith(_ => SaveToFile());
+                }
             }
         }
 

@@ -45,14 +45,16 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Websocket
                     return;
                 }
 
-                var jsonMessage = websocketResponse.Text.FromSignalRMessage();
-                var messageResponse = jsonMessage.ToObject<MessageResponse>();
-                if (messageResponse.Type != HubProtocolConstants.InvocationMessageType)
+                foreach (var jsonMessage in websocketResponse.Text.FromSignalRMessage())
                 {
-                    return;
-                }
+                    var messageResponse = jsonMessage.ToObject<MessageResponse>();
+                    if (messageResponse.Type != HubProtocolConstants.InvocationMessageType)
+                    {
+                        continue;
+                    }
 
-                HandleInvocationMessage(hubClient, jsonMessage);
+                    HandleInvocationMessage(hubClient, jsonMessage);
+                }
             });
 
             disposables.Add(sub);
@@ -83,7 +85,7 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Websocket
             {
                 try
                 {
-                    if (StartedAndRunning())
+                    if (Running)
                     {
                         break;
                     }
@@ -96,7 +98,10 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Websocket
                         Running = true;
                         Pinging = StartPinging();
 
-                        disposables.Add(Pinging);
+                        lock (disposables)
+                        {
+                            disposables.Add(Pinging);
+                        }
 
                         break;
                     }
@@ -142,8 +147,13 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Websocket
         public void Dispose()
         {
             Running = false;
-            foreach (var item in disposables)
-                item.Dispose();
+            lock (disposables)
+            {
+                // The connect and ping loops may still be running: a task can be disposed only once it has finished.
+                foreach (var item in disposables)
+                    if (item is not Task { IsCompleted: false })
+                        item.Dispose();
+            }
         }
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using Websocket.Client;
 
@@ -16,9 +17,10 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Websocket
             return data + EndOfMessage;
         }
 
-        public static string FromSignalRMessage(this string data)
+        // A message can hold several records, each ended by the record separator.
+        public static string[] FromSignalRMessage(this string data)
         {
-            return data?.Replace(EndOfMessage, "");
+            return data?.Split(new[] { EndOfMessage }, StringSplitOptions.RemoveEmptyEntries);
         }
     }
 }

@@ -44,7 +44,10 @@ internal sealed class RevitFileProvider : IRevitFileProvider
                 }
 
                 var path = fileStorage.GetTempFilePathWithExtension(revitFileName, extension);
-                fileStorage.TrySave(path, bytes);
+                if (!fileStorage.TrySave(path, bytes))
+                {
+                    return "";
+                }
 
                 return path;
             }, string.IsNullOrWhiteSpace);

@@ -25,6 +25,11 @@ internal sealed class DocumentCloserV2 : IDisposable
         try
         {
             var fallBackDoc = fallbackDocumentOnClose;
+            if (fallBackDoc is null)
+            {
+                return;
+            }
+
             var elements = new FilteredElementCollector(fallbackDocumentOnClose, viewIdToActivate).WhereElementIsNotElementType().ToElementIds();
             DtoRevitTransaction.ActionInTransaction(fallbackDocumentOnClose, "Rebook", () =>
             {

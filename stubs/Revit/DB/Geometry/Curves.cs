@@ -65,7 +65,7 @@ public abstract class Curve : GeometryObject
 
 public class Line : Curve
 {
-    private const double ShortCurveTolerance = 0.00256026455729167;
+    internal const double ShortCurveTolerance = 0.00256026455729167;
     private readonly XYZ origin;
     private readonly double length;
 

@@ -148,7 +148,7 @@ internal sealed class Graph
         graph.Nodes = nodesList.ToArray();
         graph.Edges = edgeList.ToArray();
         graph.ViewContext = "EXT-INT";
-        graph.ViewType = "S";
+        graph.ViewType ??= "S";
 
         return graph;
     }
