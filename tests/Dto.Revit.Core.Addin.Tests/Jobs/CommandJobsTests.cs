@@ -42,9 +42,13 @@ public sealed class CommandJobsTests : JobFixture
         var shown = new StringWriter();
         Console.SetIn(new StringReader("2\n"));
         Console.SetOut(shown);
+        string text;
         try
         {
             Assert.Equal(Result.Succeeded, Run(new GetModulesForAssembly()));
+            text = shown.ToString();
+            // The dialog closed without a choice (no more input).
+            Assert.Equal(Result.Cancelled, Run(new GetModulesForAssembly()));
         }
         finally
         {
@@ -52,7 +56,6 @@ public sealed class CommandJobsTests : JobFixture
             Console.SetOut(output);
         }
 
-        var text = shown.ToString();
         Assert.Contains("  2: Exterior Wall", text);
         var modules = JArray.Parse(text.Substring(text.IndexOf("Modules found for assembly Exterior Wall:\n") + 42)).Single();
         Assert.Equal(("Masonry Wall", "MU", "Veneer", "VN"),

@@ -31,6 +31,9 @@ namespace Dto.Revit.Core.Addin.Entrypoint.RevitCommands
       }
 
       var dialogResult = taskDialog.Show();
+      if (dialogResult < 0 || dialogResult >= this.buttons.Length)
+        return Result.Cancelled;
+
       var theChoice = this.buttons[dialogResult];
 
       var moduleGeometries = extractor.ExtractModules(theChoice, commandData.View);

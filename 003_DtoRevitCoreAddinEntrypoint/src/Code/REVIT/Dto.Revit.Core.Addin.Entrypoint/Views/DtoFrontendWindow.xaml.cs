@@ -20,13 +20,15 @@ namespace Dto.Revit.Core.Addin.Entrypoint.Views
   {
     private readonly IDtoServiceProvider serviceProvider;
     private readonly string browserUrl;
+    private readonly UIApplication uiApplication;
     private string documentTitle;
 
     public DtoFrontendWindow(ExternalCommandData externalCommandData, string browserUrl)
     {
       this.documentTitle = externalCommandData.Application.ActiveUIDocument.Document.Title;
       this.browserUrl = browserUrl;
-      externalCommandData.Application.ViewActivated += OnDocumentChanged;
+      this.uiApplication = externalCommandData.Application;
+      this.uiApplication.ViewActivated += OnDocumentChanged;
 
       this.Loaded += this.MainWindow_Loaded;
       this.InitializeComponent();
@@ -103,6 +105,7 @@ namespace Dto.Revit.Core.Addin.Entrypoint.Views
 
     public void Dispose()
     {
+      this.uiApplication.ViewActivated -= OnDocumentChanged;
     }
     private void CloseWindow(object sender, RoutedEventArgs e)
     {
