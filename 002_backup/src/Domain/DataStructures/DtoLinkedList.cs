@@ -2,14 +2,19 @@ namespace Dto.Revit.Core.Addin.Domain.DataStructures;
 
 /// <summary>
 /// Linked list taken out of a list of items: its tail is the first item that can start it (else the first item),
-/// then each next node is an item that follows the node taken before it, while there is one.
+/// then each next node is an item that follows the node taken before it, while there is one. No items, no tail.
 /// </summary>
 public sealed class DtoLinkedList<T>
 {
-    public DtoLinkedListNode<T> Tail { get; }
+    public DtoLinkedListNode<T>? Tail { get; }
 
     public DtoLinkedList(List<T> items, Func<T, bool> canStart, Func<T, DtoLinkedListNode<T>, bool> follows)
     {
+        if (items.Count == 0)
+        {
+            return;
+        }
+
         Tail = Take(items, Math.Max(items.FindIndex(x => canStart(x)), 0));
 
         var last = Tail;

@@ -198,7 +198,7 @@ namespace Dto.Revit.Core.Addin.Application.Revit.Extensions
 
         public static bool IsDoorOrWindow(this Element element)
         {
-            var categoryId = element.Category.Id.GetValue();
+            var categoryId = element.Category?.Id.GetValue();
 
             return categoryId == (int) BuiltInCategory.OST_Doors ||
                    categoryId == (int) BuiltInCategory.OST_Windows;
