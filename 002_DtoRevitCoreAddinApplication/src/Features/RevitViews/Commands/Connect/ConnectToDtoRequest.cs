@@ -1,0 +1,7 @@
+namespace Dto.Revit.Core.Addin.Application.Features.RevitViews.Commands.Connect
+{
+    public sealed class ConnectToDtoRequest
+    {
+        public string BearerToken { get; set; }
+    }
+}
