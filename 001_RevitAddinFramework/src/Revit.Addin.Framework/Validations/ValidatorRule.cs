@@ -38,14 +38,14 @@ public sealed class ValidatorRule<TRequest, TProperty> : IValidatorRule<TRequest
         return this;
     }
 
-    public IValidatorWithRule<TRequest, TProperty> WithAllowedValues(IEnumerable<string> errorMessage)
+    public IValidatorWithRule<TRequest, TProperty> WithAllowedValues(IEnumerable<string> allowedValues)
     {
-        allowedValues = errorMessage.ToList();
+        this.allowedValues = allowedValues.ToList();
         return this;
     }
 
-    public IValidatorWithRule<TRequest, TProperty> WithAllowedValues(IEnumerable<StringEnum> errorMessage) =>
-        WithAllowedValues(errorMessage.Select(value => value.Value));
+    public IValidatorWithRule<TRequest, TProperty> WithAllowedValues(IEnumerable<StringEnum> allowedValues) =>
+        WithAllowedValues(allowedValues.Select(value => value.Value));
 
     public ValidationResult RunValidation(TRequest request) => new(predicate(property(request))
         ? []

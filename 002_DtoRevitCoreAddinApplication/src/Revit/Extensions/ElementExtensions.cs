@@ -217,7 +217,7 @@ namespace Dto.Revit.Core.Addin.Application.Revit.Extensions
                 foreach (var face in faces)
                 {
                     if (face.FaceNormal.IsAlmostEqualTo(view.ViewDirection) &&
-                        face.Origin.Distance(plane) <= 0.000001)
+                        face.Origin.Distance(plane) <= Tolerance.Distance)
                     {
                         return true;
                     }

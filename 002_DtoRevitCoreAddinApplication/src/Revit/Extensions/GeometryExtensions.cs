@@ -182,7 +182,7 @@ namespace Dto.Revit.Core.Addin.Application.Revit.Extensions
             var lines = new List<Line>();
             for (var i = 0; i < tesselation.Count - 1; ++i)
             {
-                if (tesselation[i].DistanceTo(tesselation[i + 1]) > 0.00256026455729167)
+                if (tesselation[i].DistanceTo(tesselation[i + 1]) > Tolerance.ShortCurve)
                     lines.Add(Line.CreateBound(tesselation[i], tesselation[i + 1]));
             }
 
@@ -219,7 +219,7 @@ namespace Dto.Revit.Core.Addin.Application.Revit.Extensions
             var p1 = t.OfPoint(line.GetEndPoint(0));
             var p2 = t.OfPoint(line.GetEndPoint(1));
 
-            if (p1.DistanceTo(p2) > 0.00256026455729167)
+            if (p1.DistanceTo(p2) > Tolerance.ShortCurve)
             {
                 return Line.CreateBound(p1, p2);
             }
@@ -286,7 +286,7 @@ namespace Dto.Revit.Core.Addin.Application.Revit.Extensions
             // To avoid numerical errors caused by colinear lines we
             // rotate l1 (which itself rotates around its midpoint)
             // by 0.1 degree each time until it's not colinear to l2 anymore
-            while ((1 - Math.Abs(l1.Direction.DotProduct(l2.Direction))) < 1.5230867123072755e-06)
+            while ((1 - Math.Abs(l1.Direction.DotProduct(l2.Direction))) < Tolerance.DotProduct)
             {
                 var transform =
                     Autodesk.Revit.DB.Transform.CreateRotationAtPoint(normal, 0.00174533025199433, MidPoint(l1));

@@ -33,7 +33,7 @@ namespace Dto.Revit.Core.Addin.Application.Revit.Extensions
                 ViewId = view.Id.GetValue(),
                 ViewUniqueId = view.UniqueId,
                 ViewName = view.Name,
-                ViewType = (RevitViewType)view.GetRevitViewType().Value
+                ViewType = view.GetRevitViewType()
             };
         }
 

@@ -89,10 +89,10 @@ namespace Dto.Revit.Core.Addin.Application.Features.RevitViews.Queries.GetRevitV
 
             if (revitViewTypes.Contains(RevitViewType.DraftingView))
             {
-                var detailViews = activeDocument.GetDraftingViews();
-                foreach (var detailView in detailViews)
+                var draftingViews = activeDocument.GetDraftingViews();
+                foreach (var draftingView in draftingViews)
                 {
-                    yield return detailView.ToRevitView(projectLinker);
+                    yield return draftingView.ToRevitView(projectLinker);
                 }
             }
         }

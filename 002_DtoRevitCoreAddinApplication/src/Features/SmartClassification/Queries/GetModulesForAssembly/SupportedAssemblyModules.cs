@@ -24,15 +24,15 @@ namespace Dto.Revit.Core.Addin.Application.Features.SmartClassification.Queries.
         {
             var current = typeof(SupportedAssemblyModules);
 
-            var assemblyField = current.GetNestedType(assemblyName);
-            var assemblyTypeField = assemblyField?.GetNestedType(typeName);
+            var assemblyClass = current.GetNestedType(assemblyName);
+            var moduleTypeClass = assemblyClass?.GetNestedType(typeName);
 
-            if (assemblyTypeField == null)
+            if (moduleTypeClass == null)
             {
                 return Array.Empty<SupportedAssemblyModule>();
             }
 
-            return assemblyTypeField.GetFields()
+            return moduleTypeClass.GetFields()
                 .Where(x => x.FieldType == typeof(SupportedAssemblyModule))
                 .Select(x => x.GetValue(null) as SupportedAssemblyModule)
                 .ToArray();
