@@ -15,7 +15,6 @@ internal sealed class CompoundStructureComputer
 
     public CompoundStructureDto ComputeCompoundStructure(bool includeFunctionInName)
     {
-        var element = this.element;
         if (element is null)
         {
             throw new ElementExtractionException("Could not compute compound structure of an element because of missing element reference. Please provide an object with valid Revit element reference.");

@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using Dto.Revit.Core.Addin.Application.Revit;
 using Dto.Revit.Core.Addin.Application.Revit.Extensions;
 
 namespace Dto.Revit.Core.Addin.Infrastructure.DetailDrawings;
@@ -26,7 +27,7 @@ internal sealed class DefiningLineComputer
             throw new ElementExtractionException($"Could not compute minor direction of an element because of missing view setup. Please compute view setup first. ElementId: {elementSection.Element.Id}");
         }
         
-        if (Math.Abs(orientation.DotProduct(viewSetup.ViewPlane.Normal)) > 1.5230867123072755e-06)
+        if (Math.Abs(orientation.DotProduct(viewSetup.ViewPlane.Normal)) > Tolerance.DotProduct)
         {
             return (orientation - (orientation.DotProduct(viewSetup.ViewPlane.Normal) * viewSetup.ViewPlane.Normal)).Normalize().InvertIfOpposite(viewSetup.PositiveVector());
         }

@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using Dto.Revit.Core.Addin.Application.Revit;
 using Dto.Revit.Core.Addin.Application.Revit.Extensions;
 using System.Collections.Generic;
 
@@ -67,7 +68,7 @@ internal sealed class NewOutlineComputer
                 }
 
                 plane.Project(face.Origin, out _, out double distance);
-                if (distance > 1e-6)
+                if (distance > Tolerance.Distance)
                 {
                     continue;
                 }

@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using Dto.Revit.Core.Addin.Application.Revit;
 using Dto.Revit.Core.Addin.Application.Revit.Extensions;
 using System;
 using System.Collections.Generic;
@@ -124,8 +125,7 @@ internal sealed class SectionOutlineComputer
             {
                 foreach (var tessellation in curve.Tessellate().Select(x => localtoXyTransform.OfPoint(x)))
                 {
-                    XYZ projectedOrigin = new(tessellation.X, tessellation.Y, 0);
-                    points.Add(projectedOrigin);
+                    points.Add(new XYZ(tessellation.X, tessellation.Y, 0));
                 }
             }
         }
@@ -238,7 +238,7 @@ internal sealed class SectionOutlineComputer
                 }
 
                 plane.Project(face.Origin, out _, out double distance);
-                if (distance > 1e-6)
+                if (distance > Tolerance.Distance)
                 {
                     continue;
                 }

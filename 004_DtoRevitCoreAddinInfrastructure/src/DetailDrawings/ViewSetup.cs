@@ -117,16 +117,16 @@ internal sealed class ViewSetup
             var viewOutlineRightDirectionMin = directionRight * boundingBoxUV.Min.U * viewScale;
             var viewOutlineRightDirectionMax = directionRight * boundingBoxUV.Max.U * viewScale;
 
-            var cornerTopRight = viewOrigin + viewOutlineRightDirectionMin + viewOutlineUpDirectionMax;
-            var cornerTopLeft = viewOrigin + viewOutlineRightDirectionMax + viewOutlineUpDirectionMax;
-            var cornerBottomLeft = viewOrigin + viewOutlineRightDirectionMax + viewOutlineUpDirectionMin;
-            var cornerBottomRight = viewOrigin + viewOutlineRightDirectionMin + viewOutlineUpDirectionMin;
+            var cornerTopLeft = viewOrigin + viewOutlineRightDirectionMin + viewOutlineUpDirectionMax;
+            var cornerTopRight = viewOrigin + viewOutlineRightDirectionMax + viewOutlineUpDirectionMax;
+            var cornerBottomRight = viewOrigin + viewOutlineRightDirectionMax + viewOutlineUpDirectionMin;
+            var cornerBottomLeft = viewOrigin + viewOutlineRightDirectionMin + viewOutlineUpDirectionMin;
 
             var curveLoop = new CurveLoop();
-            curveLoop.Append(Line.CreateBound(cornerTopRight, cornerTopLeft));
-            curveLoop.Append(Line.CreateBound(cornerTopLeft, cornerBottomLeft));
-            curveLoop.Append(Line.CreateBound(cornerBottomLeft, cornerBottomRight));
-            curveLoop.Append(Line.CreateBound(cornerBottomRight, cornerTopRight));
+            curveLoop.Append(Line.CreateBound(cornerTopLeft, cornerTopRight));
+            curveLoop.Append(Line.CreateBound(cornerTopRight, cornerBottomRight));
+            curveLoop.Append(Line.CreateBound(cornerBottomRight, cornerBottomLeft));
+            curveLoop.Append(Line.CreateBound(cornerBottomLeft, cornerTopLeft));
 
             return new List<CurveLoop> { curveLoop };
         }

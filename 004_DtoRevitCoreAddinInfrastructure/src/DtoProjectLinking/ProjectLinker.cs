@@ -32,9 +32,7 @@ internal sealed class ProjectLinker:IProjectLinker
         schemaBuilder.SetSchemaName(StorageItem.SchemaName);
         var linkParameter = schemaBuilder.AddSimpleField(StorageItem.ParameterName, typeof(Guid));
         linkParameter.SetDocumentation("A stored reference for Contoso project purposes");
-        var schema = schemaBuilder.Finish();
-        
-        return new ProjectLinker(schema);
+        return new ProjectLinker(schemaBuilder.Finish());
     }
 
     /// <summary> Get the document project schema containing the GUID. </summary>

@@ -11,7 +11,7 @@ using Strategies.Abstractions;
 
 internal sealed class RevitGeometryExtractor(
     IElementGeometryExtractionStrategyFactory elementGeometryExtractionStrategyFactory,
-    IGeometryPathExtractionStrategyFactory geometryExtractionStrategyFactory) : IRevitGeometryExtractor
+    IGeometryPathExtractionStrategyFactory geometryPathExtractionStrategyFactory) : IRevitGeometryExtractor
 {
     public IEnumerable<GeometryData> GetGeometryData(Element element, View view, double scaleFactor)
     {
@@ -32,7 +32,7 @@ internal sealed class RevitGeometryExtractor(
 
             try
             {
-                geometryPaths = geometryExtractionStrategyFactory
+                geometryPaths = geometryPathExtractionStrategyFactory
                     .CreateStrategy(geometryGroup.Key)
                     .GetPaths(geometryGroup.Objects, view, scaleFactor);
             }

@@ -19,7 +19,7 @@ internal sealed class MediatorExceptionHandler(
     private readonly ILogger logger = logger;
 
     private IEventBus NotificationEventBus() => eventBusBuilder
-        .RegisterEventBus((string)EventBus.NotificationEventBus);
+        .RegisterEventBus(EventBus.NotificationEventBus);
 
     public async Task<TResponse> Send<TResponse>(
         IRequest<TResponse> request,

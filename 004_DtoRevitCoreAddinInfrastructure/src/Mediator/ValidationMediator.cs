@@ -24,10 +24,10 @@ internal sealed class ValidationMediator : IMediator
         this.mediator = mediator;
         this.serviceProvider = serviceProvider;
         this.assemblyCollection = assemblyCollection;
-        AddMediator();
+        LoadValidatorTypes();
     }
 
-    private void AddMediator()
+    private void LoadValidatorTypes()
     {
 
         Type[] typesToScan = assemblyCollection.SelectMany(a => a.GetTypes()).ToArray();

@@ -13,7 +13,7 @@ internal sealed class SmartLayersStructure : IEnumerable<SmartLayer>
         this.layers = layers.ToList();
     }
 
-    public int SheatingId => layers.FindIndexOfLayerThatContainsKeyword(LayersKeywords.Sheathing, SearchScope.MaterialName);
+    public int SheathingId => layers.FindIndexOfLayerThatContainsKeyword(LayersKeywords.Sheathing, SearchScope.MaterialName);
 
     public int InsulationId =>
         layers.FindIndexOfLayerThatContainsKeyword(LayersKeywords.Insulation, SearchScope.MaterialName, LayerFunction.Insulation);
@@ -22,7 +22,7 @@ internal sealed class SmartLayersStructure : IEnumerable<SmartLayer>
 
     public bool HasNoOuterLayers => OuterCount == 0;
 
-    public bool NoSheating => SheatingId == -1;
+    public bool NoSheathing => SheathingId == -1;
 
     public bool NoInsulation => InsulationId == -1;
 

@@ -24,8 +24,7 @@ internal sealed class DocumentCloserV2 : IDisposable
     {
         try
         {
-            var fallBackDoc = fallbackDocumentOnClose;
-            if (fallBackDoc is null)
+            if (fallbackDocumentOnClose is null)
             {
                 return;
             }
@@ -33,7 +32,7 @@ internal sealed class DocumentCloserV2 : IDisposable
             var elements = new FilteredElementCollector(fallbackDocumentOnClose, viewIdToActivate).WhereElementIsNotElementType().ToElementIds();
             DtoRevitTransaction.ActionInTransaction(fallbackDocumentOnClose, "Rebook", () =>
             {
-                var uiDoc = new UIDocument(fallBackDoc);
+                var uiDoc = new UIDocument(fallbackDocumentOnClose);
                 uiDoc.ShowElements(elements);
                 uiDoc.RefreshActiveView();
                 return true;

@@ -14,7 +14,7 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Services
         private static readonly object jobLock = new();
 
         private readonly IDateTimeService dateTimeService;
-        private readonly string logsDirectory;
+        private readonly string logFilePath;
         private readonly ConcurrentQueue<Action> actionsToExecute = new();
         private Task task = Task.CompletedTask;
 
@@ -26,7 +26,7 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Services
             var addinName = Assembly.GetExecutingAssembly().GetName().Name;
             var directory = Path.GetDirectoryName(assemblyLocation);
 
-            logsDirectory = Path.Combine(directory ?? string.Empty, addinName + ".logs.txt");
+            logFilePath = Path.Combine(directory ?? string.Empty, addinName + ".logs.txt");
         }
 
         public void LogInformation(string message)
@@ -86,7 +86,7 @@ namespace Dto.Revit.Core.Addin.Infrastructure.Services
 
                 action();
 
-                File.AppendAllText(logsDirectory, logs.ToString());
+                File.AppendAllText(logFilePath, logs.ToString());
                 logs.Clear();
             }
         }

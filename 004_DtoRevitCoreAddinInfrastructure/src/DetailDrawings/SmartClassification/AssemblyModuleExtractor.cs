@@ -12,7 +12,6 @@ internal sealed class AssemblyModuleExtractor(
     {
         var assemblyStrategy = assemblyModuleExtractionStrategyFactory.CreateStrategy(assemblyName);
 
-        var predictedAssemblyModules = assemblyStrategy.GetAssemblyModules(activeView);
-        return predictedAssemblyModules;
+        return assemblyStrategy.GetAssemblyModules(activeView);
     }
 }

@@ -34,7 +34,7 @@ internal sealed class SmartDesignSessionService : ISmartDesignSessionService
 
         var pts = new List<XYZ>();
         var startPoint = majorLine.GetEndPoint(0);
-        var numberOfSegments = (int)Math.Ceiling((double)majorLine.Length / nodeSamplingDistance);
+        var numberOfSegments = (int)Math.Ceiling(majorLine.Length / nodeSamplingDistance);
         var segmentLength = majorLine.Length / numberOfSegments;
 
         for (var i = 1; i < numberOfSegments; i++)

@@ -21,7 +21,7 @@ internal sealed class GraphPathFactory: IGraphPathFactory
     {
         var viewTransform = view.CropBox.Transform.Inverse;
         var viewOrigin = viewTransform.OfPoint(view.Origin);
-        var viewOrignModel = new XY{X = viewOrigin.X,Y = viewOrigin.Y };
+        var viewOriginModel = new XY{X = viewOrigin.X,Y = viewOrigin.Y };
         var graph = new GeometryGraph<Curve>();
 
         foreach(var curve in curves.Where(c => c.Length > CommonControlPointDistance))
@@ -44,9 +44,9 @@ internal sealed class GraphPathFactory: IGraphPathFactory
             }
             for (var i = 0; i < line.Count - 1; i++)
             {
-                var shedLine = Line.CreateBound(line[i], line[i + 1]);
+                var segment = Line.CreateBound(line[i], line[i + 1]);
 
-                graph.AddEdge(GraphEdge<Curve>.CreateScaledEdge(shedLine.GetEndPoint(0).X, shedLine.GetEndPoint(0).Y, shedLine.GetEndPoint(1).X, shedLine.GetEndPoint(1).Y, shedLine, viewOrignModel, scaleFactor));
+                graph.AddEdge(GraphEdge<Curve>.CreateScaledEdge(segment.GetEndPoint(0).X, segment.GetEndPoint(0).Y, segment.GetEndPoint(1).X, segment.GetEndPoint(1).Y, segment, viewOriginModel, scaleFactor));
             }
         }
 

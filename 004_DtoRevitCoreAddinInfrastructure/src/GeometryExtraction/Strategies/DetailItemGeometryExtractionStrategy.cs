@@ -15,13 +15,11 @@ internal sealed class DetailItemGeometryExtractionStrategy : IElementGeometryExt
 
     private static Options GetGeometryExtractionOptions(View view)
     {
-        var options = new Options
+        return new Options
         {
             IncludeNonVisibleObjects = false,
             ComputeReferences = false,
             View = view
         };
-
-        return options;
     }
 }

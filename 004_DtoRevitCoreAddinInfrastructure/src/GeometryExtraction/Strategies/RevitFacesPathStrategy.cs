@@ -21,12 +21,10 @@ internal sealed class RevitFacesPathStrategy(IGraphPathFactory graphPathFactory)
             .Cast<Face>()
             .SelectMany(f => f.GetEdgesAsCurveLoops().Select(cl => cl.Select(c => c)));
 
-        foreach (var graph in faceCurveLoops)
+        foreach (var curveLoop in faceCurveLoops)
         {
-            var faceGraph = graphPathFactory.CreateGeometryPath(graph, view, scaleFactor)
+            yield return graphPathFactory.CreateGeometryPath(curveLoop, view, scaleFactor)
                 .SelectMany(facePath => facePath.AddEnd());
-
-            yield return faceGraph;
         }
     }
 }

@@ -23,7 +23,7 @@ internal sealed class RevitSolidsPathStrategy:IRevitGeometryPathStrategy
     {
         var solidFaces = rawGeometries.Cast<Solid>().Select(s => s.Faces.Cast<Face>().SelectMany(f => f.GetEdgesAsCurveLoops().Select(cl => cl.Select(c => c))));
 
-        foreach (var i in solidFaces)
-            yield return i.SelectMany(curves => graphPathFactory.CreateGeometryPath(curves, view, scaleFactor)).SelectMany(solidPath => solidPath.AddEnd());
+        foreach (var solidCurveLoops in solidFaces)
+            yield return solidCurveLoops.SelectMany(curves => graphPathFactory.CreateGeometryPath(curves, view, scaleFactor)).SelectMany(solidPath => solidPath.AddEnd());
     }
 }

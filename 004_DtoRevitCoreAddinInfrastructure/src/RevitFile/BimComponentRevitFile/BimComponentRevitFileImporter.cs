@@ -69,8 +69,7 @@ internal sealed class BimComponentRevitFileImporter : IBimComponentRevitFileImpo
 
         if (Equals(result, ImportingResult.Outdated))
         {
-            var family = await ImportBimComponent(context);
-            PlaceFamily(family);
+            PlaceFamily(await ImportBimComponent(context));
         }
     }
 
@@ -84,7 +83,7 @@ internal sealed class BimComponentRevitFileImporter : IBimComponentRevitFileImpo
 
         Document activeDocument = activeUiDocument.Document;
 
-        Family? family = DtoRevitTransaction.ActionInTransaction(activeDocument, "Load Family",
+        return DtoRevitTransaction.ActionInTransaction(activeDocument, "Load Family",
             () =>
             {
                 bool isLoaded = activeDocument.LoadFamily(destinationPath,
@@ -98,8 +97,6 @@ internal sealed class BimComponentRevitFileImporter : IBimComponentRevitFileImpo
 
                 return family;
             });
-
-        return family;
     }
 
     public void PlaceFamily(Family family)

@@ -18,7 +18,6 @@ internal sealed class ViewExtraction
 
 internal sealed class ViewElementData
 {
-    // From CategoryConditions.cs:
     public string ElementType { get; set; } = "";          // category |  wallType | instance
     public string FamilyName { get; set; } = "";           // Wall | Floor | Window...
     public string FamilyTypeName { get; set; } = "";       // E-EXT-MTL-VRTC-GWB-BF16

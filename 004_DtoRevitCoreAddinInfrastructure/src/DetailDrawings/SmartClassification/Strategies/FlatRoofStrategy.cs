@@ -14,8 +14,8 @@ internal sealed class FlatRoofStrategy : IAssemblyModuleExtractionStrategy
     {
         return view.Document
             .SelectCategoryInView(view.Id, BuiltInCategory.OST_Roofs)
-            .Where(roof => roof.IsCuttingViewPlane(view) && roof is RoofBase {} &&
-                           !((RoofBase)roof).IsSloped())
+            .Where(roof => roof.IsCuttingViewPlane(view) && roof is RoofBase roofBase &&
+                           !roofBase.IsSloped())
             .SelectMany(flatRoof => flatRoof.AssemblyElements())
             .Select(ExtractAssemblyModule)
             .Distinct()
