@@ -24,7 +24,6 @@ internal sealed class ControllerDispatcher : IControllerDispatcher
         var response = (Task)method.Invoke(serviceProvider.GetService(method.DeclaringType), arguments);
         await response;
 
-        var taskResult = response.GetResultFromTask();
-        return taskResult;
+        return response.GetResultFromTask();
     }
 }

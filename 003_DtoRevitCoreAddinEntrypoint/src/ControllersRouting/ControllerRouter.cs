@@ -17,17 +17,17 @@ internal static class ControllerRouter
 
     private static void InitializeRouteMappings()
     {
-        Type[] controllers;
+        Type[] types;
         try
         {
-            controllers = Assembly.GetExecutingAssembly().GetTypes();
+            types = Assembly.GetExecutingAssembly().GetTypes();
         }
         catch (ReflectionTypeLoadException exception)
         {
             // Mono does not load the WPF window's type
-            controllers = exception.Types;
+            types = exception.Types;
         }
-        foreach (var controllerType in controllers.Where(type => type?.GetCustomAttribute<RevitRoute>() != null))
+        foreach (var controllerType in types.Where(type => type?.GetCustomAttribute<RevitRoute>() != null))
         {
             var controllerRoute = GetRoute(controllerType);
             var methods = controllerType.GetMethods(BindingFlags.Instance | BindingFlags.Public)
@@ -47,9 +47,9 @@ internal static class ControllerRouter
         if (RouteMappings.ContainsKey(route)) throw new ArgumentException("Route is already registered!");
     }
 
-    private static string GetRoute(MemberInfo type)
+    private static string GetRoute(MemberInfo member)
     {
-        return type.GetCustomAttribute<RevitRoute>()?.Route ?? string.Empty;
+        return member.GetCustomAttribute<RevitRoute>()?.Route ?? string.Empty;
     }
 
     private static string CombineRoutes(string route1, string route2)

@@ -25,9 +25,7 @@ namespace Dto.Revit.Core.Addin.Entrypoint.RevitCommands
       var taskDialog = new TaskDialog();
       for (var i = 0; i < this.buttons.Length; i++)
       {
-        var b = new TaskDialogButton(i, this.buttons[i]);
-
-        taskDialog.Buttons.Add(b);
+        taskDialog.Buttons.Add(new TaskDialogButton(i, this.buttons[i]));
       }
 
       var dialogResult = taskDialog.Show();

@@ -57,10 +57,10 @@ namespace Dto.Revit.Core.Addin.Entrypoint.Views
 
     private async Task InitializeBrowser()
     {
-      var webBrowser = this.serviceProvider.GetService<IWebBrowserBuilder>();
-      await webBrowser.SetupBrowserConfiguration(this.browserUrl);
+      var browserBuilder = this.serviceProvider.GetService<IWebBrowserBuilder>();
+      await browserBuilder.SetupBrowserConfiguration(this.browserUrl);
 
-      webBrowser
+      browserBuilder
         .RegisterRevitControllerSharedObject<IRevitDetailDrawingController>(
           serviceProvider.GetService<IRevitDetailDrawingController>())
         .RegisterRevitControllerSharedObject<IRevitDocController>(
@@ -136,7 +136,7 @@ namespace Dto.Revit.Core.Addin.Entrypoint.Views
 
       bool isTaskbarAtBottom = Math.Abs(SystemParameters.WorkArea.Bottom - SystemParameters.PrimaryScreenHeight) > e && Math.Abs(SystemParameters.WorkArea.Top) == 0;
       bool isTaskbarAtTop = SystemParameters.WorkArea.Top > 0 && Math.Abs(SystemParameters.WorkArea.Bottom - SystemParameters.PrimaryScreenHeight) < e;
-      bool isTaskbarAtLeft = Math.Abs(SystemParameters.WorkArea.Right - SystemParameters.PrimaryScreenWidth) > e && Math.Abs(SystemParameters.WorkArea.Left) == 0;
+      bool isTaskbarAtRight = Math.Abs(SystemParameters.WorkArea.Right - SystemParameters.PrimaryScreenWidth) > e && Math.Abs(SystemParameters.WorkArea.Left) == 0;
 
       if (isTaskbarAtBottom)
       {
@@ -148,7 +148,7 @@ namespace Dto.Revit.Core.Addin.Entrypoint.Views
         Left = SystemParameters.PrimaryScreenWidth - Width;
         Top = verticalSideBarSize;
       }
-      else if (isTaskbarAtLeft)
+      else if (isTaskbarAtRight)
       {
         Left = SystemParameters.PrimaryScreenWidth - Width - horizontalSideBarSize;
         Top = SystemParameters.PrimaryScreenHeight - Height;
