@@ -10,7 +10,7 @@ using Websocket.Client;
 
 namespace Dto.Revit.Core.Addin.Tests.Hub;
 
-// Job 9: the platform's hub (stubs/DtoHub on a port of the test's own) sends RevitRequests to the add-in's hub client,
+// The platform's hub (stubs/DtoHub on a port of the test's own) sends RevitRequests to the add-in's hub client,
 // which answers through the dispatcher, the mediator and the stand-in model.
 public sealed class HubRouteTests : JobFixture
 {

@@ -1,12 +1,12 @@
 namespace Dto.Revit.Core.Addin.Domain.DataStructures;
 
 /// <summary>
-/// Linked list taken out of a list of items: its tail is the first item that can start it (else the first item),
-/// then each next node is an item that follows the node taken before it, while there is one. No items, no tail.
+/// Linked list taken out of a list of items: its head is the first item that can start it (else the first item),
+/// then each next node is an item that follows the node taken before it, while there is one. No items, no head.
 /// </summary>
 public sealed class DtoLinkedList<T>
 {
-    public DtoLinkedListNode<T>? Tail { get; }
+    public DtoLinkedListNode<T>? Head { get; }
 
     public DtoLinkedList(List<T> items, Func<T, bool> canStart, Func<T, DtoLinkedListNode<T>, bool> follows)
     {
@@ -15,9 +15,9 @@ public sealed class DtoLinkedList<T>
             return;
         }
 
-        Tail = Take(items, Math.Max(items.FindIndex(x => canStart(x)), 0));
+        Head = Take(items, Math.Max(items.FindIndex(x => canStart(x)), 0));
 
-        var last = Tail;
+        var last = Head;
         int index;
         while ((index = items.FindIndex(x => follows(x, last))) >= 0)
         {

@@ -10,7 +10,7 @@ internal static class GraphExtensions
     {
         var lists = GetLinkedLists(geometryGraph.GetVertices());
 
-        return lists.Select(l => GetPoint(l.Tail));
+        return lists.Select(l => GetPoint(l.Head));
     }
 
     private static IEnumerable<DtoLinkedList<Vertex<T>>> GetLinkedLists<T>(IEnumerable<Vertex<T>> vertices)
